@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class ReBeControl : MonoBehaviour {
+
+	public tk2dSlicedSprite my;
+	private float timecou;
+	public float Alltime;
+	public float speed;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Alpha falls in the first half of Alltime, rises in the second, then snaps back to
+		// opaque.
+		timecou += Time.deltaTime;
+		if (timecou > Alltime) 
+		{
+			timecou=0;
+			my.color=new Color(1,1,1,1);	
+		}
+		else if (timecou > Alltime/2) 
+		{
+			my.color+=new Color(0,0,0,Time.deltaTime*speed);	
+		}else
+		{
+			my.color-=new Color(0,0,0,Time.deltaTime*speed);	
+		}
+	}
+}
