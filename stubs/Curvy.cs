@@ -1,0 +1,71 @@
+// Replacement for the Curvy spline package: a curve through the spline's child transforms in order,
+// rebuilt when they move, where TF runs 0..1 in proportion to distance along the curve.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public enum CurvyClamping { Clamp, Loop }
+
+public class CurvySpline : MonoBehaviour
+{
+	const int Steps = 16;
+	Vector3[] controls;
+	readonly List<Vector3> points = new List<Vector3>();
+	readonly List<float> distances = new List<float>();
+	int checkedFrame = -1;
+
+	public bool IsInitialized { get { Build(); return points.Count > 1; } }
+	float Length { get { return distances.Count == 0 ? 0 : distances[distances.Count - 1]; } }
+
+	public float TFToDistance(float tf) { Build(); return tf * Length; }
+	public float DistanceToTF(float distance) { Build(); return Length > 0 ? distance / Length : 0; }
+	public Vector3 Interpolate(float tf) { Build(); return At(tf * Length); }
+
+	/// <summary>Looking along the curve, world up.</summary>
+	public Quaternion GetOrientationFast(float tf)
+	{
+		Build();
+		float d = tf * Length;
+		return Quaternion.LookRotation(At(d + 0.01f) - At(d - 0.01f), Vector3.up);
+	}
+
+	public Vector3 MoveBy(ref float tf, ref int direction, float distance, CurvyClamping clamping)
+	{
+		tf += direction * DistanceToTF(distance);
+		tf = clamping == CurvyClamping.Clamp ? Math.Clamp(tf, 0, 1) : tf - (float)Math.Floor(tf);
+		return Interpolate(tf);
+	}
+
+	void Build()
+	{
+		if (checkedFrame == Time.frameCount && controls != null) return;
+		checkedFrame = Time.frameCount;
+		Vector3[] now = Engine.Children(gameObject).Select(g => g.transform.position).ToArray();
+		if (controls != null && now.SequenceEqual(controls)) return;
+		controls = now;
+		points.Clear();
+		distances.Clear();
+		int n = now.Length;
+		for (int i = 0; i + 1 < n; i++)
+			for (int s = i == 0 ? 0 : 1; s <= Steps; s++)
+				points.Add(CatmullRom(now[Math.Max(i - 1, 0)], now[i], now[i + 1], now[Math.Min(i + 2, n - 1)], (float)s / Steps));
+		for (int i = 0; i < points.Count; i++) distances.Add(i == 0 ? 0 : distances[i - 1] + (points[i] - points[i - 1]).magnitude);
+	}
+
+	static Vector3 CatmullRom(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
+	{
+		return 0.5f * (2 * p1 + (p2 - p0) * t + (2 * p0 - 5 * p1 + 4 * p2 - p3) * (t * t) + (3 * p1 - p0 - 3 * p2 + p3) * (t * t * t));
+	}
+
+	Vector3 At(float distance)
+	{
+		if (points.Count < 2) return points.Count == 1 ? points[0] : transform.position;
+		distance = Math.Clamp(distance, 0, Length);
+		int i = distances.BinarySearch(distance);
+		if (i >= 0) return points[i];
+		i = ~i;
+		float step = distances[i] - distances[i - 1];
+		return points[i - 1] + (points[i] - points[i - 1]) * (step > 0 ? (distance - distances[i - 1]) / step : 0);
+	}
+}
