@@ -334,8 +334,8 @@ public static class Scene
 		item.ConstMes = Text("Price", root, 0, 0, -0.1f);
 		item.ConstNum = new[] { 60, 80, 120, 100, 80 };
 		item.ItemName = ItemNames;
-		Button("BtnBuy", root, -1, -1.5f, -0.1f, null, "BuyItem");
-		Button("BtnClose", root, 1, -1.5f, -0.1f, null, "CloseBuyPannel");
+		Button("BtnBuy", root, -1, -1.5f, -0.1f, root, "BuyItem");
+		Button("BtnClose", root, 1, -1.5f, -0.1f, root, "CloseBuyPannel");
 		return Engine.Template(root);
 	}
 
@@ -343,8 +343,8 @@ public static class Scene
 	{
 		GameObject root = Obj("FailedPannel", null, 0, 0, 0);
 		PannelFailed failed = root.AddComponent<PannelFailed>();
-		failed.Btn1 = Button("FailedRestart", root, -1, -1, -0.1f, null, "ReStart");
-		failed.Btn2 = Button("FailedQuit", root, 1, -1, -0.1f, null, "Quit");
+		failed.Btn1 = Button("FailedRestart", root, -1, -1, -0.1f, root, "ReStart");
+		failed.Btn2 = Button("FailedQuit", root, 1, -1, -0.1f, root, "Quit");
 		failed.Bt1 = failed.Btn1.GetComponent<tk2dSlicedSprite>();
 		failed.Bt2 = failed.Btn2.GetComponent<tk2dSlicedSprite>();
 		failed.Btn1.collider.enabled = failed.Btn2.collider.enabled = false;
@@ -360,13 +360,13 @@ public static class Scene
 		won.Title_End = Obj("Title_End", root, 0, 2, -0.1f);
 		won.TotalScoreMesh = Text("Score", won.Title, 0, -0.5f, -0.1f);
 		won.BestScoreMesh = Text("Best", won.Title, 0, -1, -0.1f);
-		won.BtnHome = Button("Home", root, -2, -8, -0.1f, null, "ButtonHome");
+		won.BtnHome = Button("Home", root, -2, -8, -0.1f, root, "ButtonHome");
 		won.Home_Start = Obj("Home_Start", root, -2, -8, -0.1f);
 		won.Home_End = Obj("Home_End", root, -1.5f, -2, -0.1f);
-		won.BtnRestart = Button("SuccessRestart", root, 0, -8, -0.1f, null, "ButtonRestart");
+		won.BtnRestart = Button("SuccessRestart", root, 0, -8, -0.1f, root, "ButtonRestart");
 		won.Restart_Start = Obj("Restart_Start", root, 0, -8, -0.1f);
 		won.Restart_End = Obj("Restart_End", root, 0, -2, -0.1f);
-		won.BtnContinue = Button("Continue", root, 2, -8, -0.1f, null, "ButtonCoutinue");
+		won.BtnContinue = Button("Continue", root, 2, -8, -0.1f, root, "ButtonCoutinue");
 		won.Coutinue_Start = Obj("Coutinue_Start", root, 2, -8, -0.1f);
 		won.Coutinue_End = Obj("Coutinue_End", root, 1.5f, -2, -0.1f);
 		return Engine.Template(root);
@@ -376,13 +376,13 @@ public static class Scene
 	{
 		GameObject root = Obj("PausePannel", null, 0, 0, 0);
 		PannelPause pause = root.AddComponent<PannelPause>();
-		pause.BtnResume = Button("Resume", root, -6, 1, -0.1f, null, "Resume");
+		pause.BtnResume = Button("Resume", root, -6, 1, -0.1f, root, "Resume");
 		pause.ResumeStart = Obj("ResumeStart", root, -6, 1, -0.1f);
 		pause.ResumeEnd = Obj("ResumeEnd", root, 0, 1, -0.1f);
-		pause.BtnRestart = Button("PauseRestart", root, -6, 0, -0.1f, null, "ReStart");
+		pause.BtnRestart = Button("PauseRestart", root, -6, 0, -0.1f, root, "ReStart");
 		pause.RestartStart = Obj("RestartStart", root, -6, 0, -0.1f);
 		pause.RestartEnd = Obj("RestartEnd", root, 0, 0, -0.1f);
-		pause.BtnQuit = Button("PauseQuit", root, -6, -1, -0.1f, null, "Quit");
+		pause.BtnQuit = Button("PauseQuit", root, -6, -1, -0.1f, root, "Quit");
 		pause.QuitStart = Obj("QuitStart", root, -6, -1, -0.1f);
 		pause.QuitEnd = Obj("QuitEnd", root, 0, -1, -0.1f);
 		return Engine.Template(root);

@@ -81,7 +81,7 @@ public class DirectShow : MonoBehaviour {
 					isLightHit = false;
 					LightHitNum = 0;
 				}
-				if(hitInfo.transform.gameObject.GetComponent<SpriteBall>()){//判断静态
+				if(hitInfo.transform.gameObject.GetComponent<SpriteBall>() && !hitInfo.transform.gameObject.GetComponent<SpriteBall>().isDie){//判断静态
 					// A ball hit while touching is killed and taken off its track's chain, then
 					// the track is checked for matching neighbours.
 					if(Input.touchCount>0||Input.GetKey(KeyCode.Mouse0)){

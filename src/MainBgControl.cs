@@ -279,6 +279,11 @@ public class MainBgControl : MonoBehaviour {
 		iTween.MoveTo((me.transform).gameObject,test);
 	}
 
+	//音乐开关
+	void ChangeMusic()
+	{
+		DataBase.SetMusic(1 - DataBase.GetMusic());
+	}
 	void openReview()
 	{
 		AndroidSdk.openReview(gameObject.name);

@@ -135,6 +135,7 @@ public class Totalcontrol : MonoBehaviour {
 		    OverNum1 =5;
 		    OverNum=5;
 		    isBegin=false;
+		    isPausePannel=false;
 		    isGameOver=false;
 		    isSucess=false;
 		    isStop=false;
@@ -207,6 +208,8 @@ public class Totalcontrol : MonoBehaviour {
 			    if(isBegin&&ListObjLong1.Count==0&&CreateBalls.LongAmount==0&&ListObjLong2.Count==0){
                     isSucess = true;//进入过关界面
                     CreateBalls.isShowOverScore = true;
+                    GameObject Sucessful_pannel = GameObject.Find("Sucesfull_pannel");
+                    Sucessful_pannel.SendMessage("ShowSucessful");
 				
 				
 				    // Adding this object makes the chain non-empty, so the win branch does not

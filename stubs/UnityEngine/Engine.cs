@@ -25,16 +25,27 @@ namespace UnityEngine
 		internal static double time;
 		const double Epsilon = 1e-5;
 
+		static Dictionary<FieldInfo, object> initial;
+
 		/// <summary>Empties the scene and sets every static field of the stand-ins and of the given assemblies back to its initial value.</summary>
 		public static void Reset(params Assembly[] assemblies)
 		{
-			foreach (Type t in assemblies.Append(typeof(Engine).Assembly).SelectMany(a => a.GetTypes()))
+			if (initial == null)
 			{
-				if (t.ContainsGenericParameters || t.IsDefined(typeof(CompilerGeneratedAttribute))) continue;
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				t.TypeInitializer?.Invoke(null, null);
+				initial = new Dictionary<FieldInfo, object>();
+				foreach (Type t in assemblies.Append(typeof(Engine).Assembly).SelectMany(a => a.GetTypes()))
+					if (!t.ContainsGenericParameters && !t.IsDefined(typeof(CompilerGeneratedAttribute)))
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (!f.IsLiteral && !f.IsInitOnly && f.Name != nameof(initial)) initial[f] = f.GetValue(null);
 			}
+			foreach (KeyValuePair<FieldInfo, object> pair in initial) pair.Key.SetValue(null, Fresh(pair.Value));
+		}
+
+		// a value like the initial one: values are kept, arrays copied, other objects made anew
+		static object Fresh(object value)
+		{
+			if (value == null || value is string || value.GetType().IsValueType) return value;
+			return value is Array a ? a.Clone() : Activator.CreateInstance(value.GetType());
 		}
 
 		/// <summary>Takes an object and its children out of the scene as a template, found by Resources.Load under path when one is given.</summary>
