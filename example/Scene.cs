@@ -355,7 +355,7 @@ public static class Scene
 	{
 		GameObject root = Obj("SuccessPannel", null, 0, 0, 0);
 		PannelSucessful won = root.AddComponent<PannelSucessful>();
-		won.Title = Sprite("Title", root, 0, 8, -0.1f).gameObject;
+		won.Title = Sprite("SuccessTitle", root, 0, 8, -0.1f).gameObject;
 		won.Title_Start = Obj("Title_Start", root, 0, 8, -0.1f);
 		won.Title_End = Obj("Title_End", root, 0, 2, -0.1f);
 		won.TotalScoreMesh = Text("Score", won.Title, 0, -0.5f, -0.1f);

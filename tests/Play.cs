@@ -34,6 +34,13 @@ public sealed class Play : IDisposable
 
 	public string Output { get { return output.ToString(); } }
 
+	/// <summary>Runs frames until the condition holds, at most the given seconds.</summary>
+	public void Until(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds * 30 && !condition(); i++) Engine.Step();
+		Xunit.Assert.True(condition());
+	}
+
 	/// <summary>From launch through the shop's start into level n, chains rolling.</summary>
 	public string StartLevel(int n, params string[] inShop)
 	{

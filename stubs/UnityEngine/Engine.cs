@@ -66,9 +66,10 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> Roots { get { return objects.Where(g => !g.destroyed && (object)g.transform.parentT == null).ToArray(); } }
 		public static IEnumerable<GameObject> Children(GameObject g) { return g.transform.children.Select(t => t.go).ToArray(); }
 
-		/// <summary>Runs one frame of Time.deltaTime.</summary>
+		/// <summary>Runs one frame of Time.deltaTime; what the host destroyed between frames goes first, as at the end of a frame.</summary>
 		public static void Step()
 		{
+			Destroys();
 			Time.frameCount++;
 			time += Time.deltaTime;
 			var live = new List<MonoBehaviour>();
@@ -98,6 +99,12 @@ namespace UnityEngine
 				if (!i.owner.dead) Call(i.owner, i.method, null);
 			}
 			Triggers();
+			Destroys();
+			Input.EndFrame();
+		}
+
+		static void Destroys()
+		{
 			while (destroyQueue.Count > 0)
 			{
 				Object[] queue = destroyQueue.ToArray();
@@ -114,7 +121,6 @@ namespace UnityEngine
 			}
 			objects.RemoveAll(g => g.destroyed);
 			invokes.RemoveAll(i => i.owner.dead);
-			Input.EndFrame();
 		}
 
 		internal static IEnumerable<GameObject> Tree(GameObject g)
