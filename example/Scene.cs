@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The scene as Unity would load it: named objects with blank sprites, every script placed and wired,
 /// and the templates (prefabs) the scripts instantiate. The menus stand at x = 0, the game at x = 100
-/// on the play plane y = -10, seen from above by the main camera.
+/// on the play plane y = -10, seen from above by the main camera. A track's first 36 units, where its
+/// chains are laid out, rise from below the plane.
 /// </summary>
 public static class Scene
 {
@@ -107,10 +108,10 @@ public static class Scene
 		GameObject dire = Engine.Template(Marker("Direction", null, 0, 0, 0)), over = Engine.Template(Marker("Over", null, 0, 0, 0));
 
 		Road("Map/Road_1", cube, dire, over, new[] {
-			new Vector3(0, 0, 41), new Vector3(0, 0, 5), new Vector3(-2.3f, 0, 4), new Vector3(2.3f, 0, 2.6f), new Vector3(-2.3f, 0, 1.2f), new Vector3(2, 0, -0.5f) });
+			new Vector3(0, -36, 5), new Vector3(0, -1, 5), new Vector3(0, 0, 5), new Vector3(-2.3f, 0, 4), new Vector3(2.3f, 0, 2.6f), new Vector3(-2.3f, 0, 1.2f), new Vector3(2, 0, -0.5f) });
 		Road("Map/Road_2", cube, dire, over, new[] {
-			new Vector3(-1.3f, 0, 41), new Vector3(-1.3f, 0, 5), new Vector3(-2.5f, 0, 3.5f), new Vector3(-0.6f, 0, 2), new Vector3(-2.5f, 0, 0.5f), new Vector3(-1.5f, 0, -0.8f) }, new[] {
-			new Vector3(1.3f, 0, 41), new Vector3(1.3f, 0, 5), new Vector3(2.5f, 0, 3.5f), new Vector3(0.6f, 0, 2), new Vector3(2.5f, 0, 0.5f), new Vector3(1.5f, 0, -0.8f) });
+			new Vector3(-1.3f, -36, 5), new Vector3(-1.3f, -1, 5), new Vector3(-1.3f, 0, 5), new Vector3(-2.5f, 0, 3.5f), new Vector3(-0.6f, 0, 2), new Vector3(-2.5f, 0, 0.5f), new Vector3(-1.5f, 0, -0.8f) }, new[] {
+			new Vector3(1.3f, -36, 5), new Vector3(1.3f, -1, 5), new Vector3(1.3f, 0, 5), new Vector3(2.5f, 0, 3.5f), new Vector3(0.6f, 0, 2), new Vector3(2.5f, 0, 0.5f), new Vector3(1.5f, 0, -0.8f) });
 
 		GameObject game = GameAssests(balls, caidan, zhadan, guangli);
 
@@ -161,10 +162,10 @@ public static class Scene
 		// the play area: camera, aim plane and walls
 		GameObject camera = Obj("Main Camera", null, 100, 0, 11.5f, "MainCamera");
 		camera.transform.localEulerAngles = new Vector3(90, 0, 0);
-		camera.AddComponent<Camera>();
-		Obj("Touch", null, 100, Host.PlaneY + 0.4f, 11.5f).AddComponent<BoxCollider>().size = new Vector3(6, 0.1f, 10);
-		foreach (Vector3[] wall in new[] { new[] { new Vector3(96.5f, Host.PlaneY, 11.5f), new Vector3(1, 2, 12) }, new[] { new Vector3(103.5f, Host.PlaneY, 11.5f), new Vector3(1, 2, 12) },
-			new[] { new Vector3(100, Host.PlaneY, 17), new Vector3(8, 2, 1) }, new[] { new Vector3(100, Host.PlaneY, 6), new Vector3(8, 2, 1) } })
+		camera.AddComponent<Camera>().orthographicSize = 6;
+		Obj("Touch", null, 100, Host.PlaneY + 0.4f, 11.5f).AddComponent<BoxCollider>().size = new Vector3(7.2f, 0.1f, 12);
+		foreach (Vector3[] wall in new[] { new[] { new Vector3(96, Host.PlaneY, 11.5f), new Vector3(1, 2, 12) }, new[] { new Vector3(104, Host.PlaneY, 11.5f), new Vector3(1, 2, 12) },
+			new[] { new Vector3(100, Host.PlaneY, 17.5f), new Vector3(9, 2, 1) }, new[] { new Vector3(100, Host.PlaneY, 5.5f), new Vector3(9, 2, 1) } })
 			Obj("border", null, wall[0].x, wall[0].y, wall[0].z).AddComponent<BoxCollider>().size = wall[1];
 
 		Obj("BallTool", null, 0, 0, 0).AddComponent<TestcreateGame>().balls = balls;
@@ -204,7 +205,7 @@ public static class Scene
 		for (int k = 0; k < tracks.Length; k++)
 		{
 			CurvySpline spline = Obj("Spline" + (k + 1), road, 0, 0, 0).AddComponent<CurvySpline>();
-			for (int i = 0; i < tracks[k].Length; i++) Obj("CP" + i, spline.gameObject, tracks[k][i].x, 0, tracks[k][i].z);
+			for (int i = 0; i < tracks[k].Length; i++) Obj("CP" + i, spline.gameObject, tracks[k][i].x, tracks[k][i].y, tracks[k][i].z);
 			Vector3 end = tracks[k][tracks[k].Length - 1];
 			Obj(k == 0 ? "die" : "die1", road, end.x, 0, end.z, "die").AddComponent<BoxCollider>().size = new Vector3(0.6f, 1, 0.6f);
 			if (k == 0) create.Spline1 = spline; else create.Spline2 = spline;
@@ -237,7 +238,7 @@ public static class Scene
 		GameObject aim = Obj("Direct", pao, 0, 0, 0);
 		aim.transform.localEulerAngles = new Vector3(90, 0, 0);
 		DirectShow direct = aim.AddComponent<DirectShow>();
-		direct.balls = shooter;
+		direct.balls = Sprite("PaoBall", pao, 0, 0, 0.3f).gameObject;
 		direct.DirctSprite = Sprite("DirctSprite", aim, 0, 0.5f, 0);
 		direct.LightBg = Sprite("LightBg", aim, 0, 0.5f, 0);
 		shoot.LightBg = direct.LightBg.gameObject;

@@ -48,15 +48,22 @@ public class CurvySpline : MonoBehaviour
 		distances.Clear();
 		int n = now.Length;
 		for (int i = 0; i + 1 < n; i++)
-			for (int s = i == 0 ? 0 : 1; s <= Steps; s++)
-				points.Add(CatmullRom(now[Math.Max(i - 1, 0)], now[i], now[i + 1], now[Math.Min(i + 2, n - 1)], (float)s / Steps));
+		{
+			Vector3 before = i > 0 ? now[i - 1] : 2 * now[i] - now[i + 1], after = i + 2 < n ? now[i + 2] : 2 * now[i + 1] - now[i];
+			for (int s = i == 0 ? 0 : 1; s <= Steps; s++) points.Add(CatmullRom(before, now[i], now[i + 1], after, (float)s / Steps));
+		}
 		for (int i = 0; i < points.Count; i++) distances.Add(i == 0 ? 0 : distances[i - 1] + (points[i] - points[i - 1]).magnitude);
 	}
 
-	static Vector3 CatmullRom(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
+	// centripetal Catmull-Rom: no loops or overshoot where control points are unevenly spaced
+	static Vector3 CatmullRom(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float u)
 	{
-		return 0.5f * (2 * p1 + (p2 - p0) * t + (2 * p0 - 5 * p1 + 4 * p2 - p3) * (t * t) + (3 * p1 - p0 - 3 * p2 + p3) * (t * t * t));
+		float t0 = 0, t1 = t0 + Knot(p0, p1), t2 = t1 + Knot(p1, p2), t3 = t2 + Knot(p2, p3), t = t1 + (t2 - t1) * u;
+		Vector3 a1 = Lerp(p0, p1, t0, t1, t), a2 = Lerp(p1, p2, t1, t2, t), a3 = Lerp(p2, p3, t2, t3, t);
+		return Lerp(Lerp(a1, a2, t0, t2, t), Lerp(a2, a3, t1, t3, t), t1, t2, t);
 	}
+	static float Knot(Vector3 a, Vector3 b) { return Math.Max((float)Math.Sqrt((b - a).magnitude), 1e-4f); }
+	static Vector3 Lerp(Vector3 a, Vector3 b, float ta, float tb, float t) { return a * ((tb - t) / (tb - ta)) + b * ((t - ta) / (tb - ta)); }
 
 	Vector3 At(float distance)
 	{
