@@ -118,6 +118,7 @@ public static class Scene
 		// the menus
 		GameObject menu = Obj("MainMenu", null, 0, 0, 0);
 		menu.AddComponent<AudioSource>();
+		menu.AddComponent<DataBase>();
 		menu.AddComponent<DesAsset>().GameAssests = game;
 		MainBgControl main = menu.AddComponent<MainBgControl>();
 		main.yanwu = yanwu;

@@ -56,6 +56,21 @@ public class EndTests
 	}
 
 	[Fact]
+	public void ContinueAfterTheLastLevelLeavesTheLevelMenu()
+	{
+		using (var p = new Play())
+		{
+			p.Run("wait 2");
+			Shop.LevelId = 3;
+			GameObject.Find("Shop").SendMessage("ShowShopCoutinue");
+			p.Run("wait 1");
+			Assert.False(Shop.isShop);
+			Assert.True(MainBgControl.isLevelMen);
+			Assert.Equal(12, Play.Position("ShopPanel").x);
+		}
+	}
+
+	[Fact]
 	public void LosingShowsTheFailedPanelWhoseButtonsRestartAndQuit()
 	{
 		using (var p = new Play())

@@ -10,14 +10,16 @@ using UnityEngine;
 public sealed class Play : IDisposable
 {
 	public readonly string Prefs;
+	readonly bool ownPrefs;
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 
 	public Play(string prefs = null, int seed = 1)
 	{
 		Engine.Reset(typeof(Shop).Assembly);
+		ownPrefs = prefs == null;
 		Prefs = prefs ?? Path.GetTempFileName();
-		if (prefs == null) File.Delete(Prefs);
+		if (ownPrefs) File.Delete(Prefs);
 		PlayerPrefs.UseFile(Prefs);
 		UnityEngine.Random.InitState(seed);
 		Console.SetOut(output);
@@ -71,6 +73,6 @@ public sealed class Play : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
-		File.Delete(Prefs);
+		if (ownPrefs) File.Delete(Prefs);
 	}
 }

@@ -79,4 +79,23 @@ public class StartTests
 			Assert.DoesNotContain("ERROR", p.Output);
 		}
 	}
+
+	[Fact]
+	public void TheLoadedBallSwapsAndTheCannonMoves()
+	{
+		using (var p = new Play())
+		{
+			p.StartLevel(1);
+			GameObject loaded = Play.Loaded, next = Play.Field<GameObject>(GameObject.Find("ShootBall").GetComponent<ShootBall>(), "gameball2");
+			p.Run("click BtnChange", "wait 0.5");
+			Assert.Same(next, Play.Loaded);
+			Assert.Equal(Play.Position("First"), Play.Loaded.transform.position);
+			Assert.Same(loaded, Play.Field<GameObject>(GameObject.Find("ShootBall").GetComponent<ShootBall>(), "gameball3"));
+			p.Run("click PaoPos1");
+			Assert.Equal(Play.Position("PaoPos1"), Play.Position("Cannon"));
+			GameObject shot = Play.Loaded;
+			p.Run("shoot 98.2 12", "wait 0.1");
+			Assert.True(shot.transform.position.x < 98.5f);
+		}
+	}
 }
