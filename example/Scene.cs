@@ -109,9 +109,7 @@ public static class Scene
 
 		Road("Map/Road_1", cube, dire, over, new[] {
 			new Vector3(0, -36, 5), new Vector3(0, -1, 5), new Vector3(0, 0, 5), new Vector3(-2.3f, 0, 4), new Vector3(2.3f, 0, 2.6f), new Vector3(-2.3f, 0, 1.2f), new Vector3(2, 0, -0.5f) });
-		Road("Map/Road_2", cube, dire, over, new[] {
-			new Vector3(-1.3f, -36, 5), new Vector3(-1.3f, -1, 5), new Vector3(-1.3f, 0, 5), new Vector3(-2.5f, 0, 3.5f), new Vector3(-0.6f, 0, 2), new Vector3(-2.5f, 0, 0.5f), new Vector3(-1.5f, 0, -0.8f) }, new[] {
-			new Vector3(1.3f, -36, 5), new Vector3(1.3f, -1, 5), new Vector3(1.3f, 0, 5), new Vector3(2.5f, 0, 3.5f), new Vector3(0.6f, 0, 2), new Vector3(2.5f, 0, 0.5f), new Vector3(1.5f, 0, -0.8f) });
+		Road("Map/Road_2", cube, dire, over, Half(-1), Half(1));
 
 		GameObject game = GameAssests(balls, caidan, zhadan, guangli);
 
@@ -171,6 +169,13 @@ public static class Scene
 
 		Obj("BallTool", null, 0, 0, 0).AddComponent<TestcreateGame>().balls = balls;
 		Engine.Load();
+	}
+
+	// one of the two tracks of Road_2, on the left (side -1) or the right half of the play area
+	static Vector3[] Half(float side)
+	{
+		return new[] { new Vector3(1.3f, -36, 5), new Vector3(1.3f, -1, 5), new Vector3(1.3f, 0, 5), new Vector3(2.6f, 0, 4.2f), new Vector3(0.5f, 0, 3.4f),
+			new Vector3(2.6f, 0, 2.6f), new Vector3(0.5f, 0, 1.8f), new Vector3(2.6f, 0, 1), new Vector3(1.5f, 0, -0.5f) }.Select(p => new Vector3(side * p.x, p.y, p.z)).ToArray();
 	}
 
 	static GameObject Ball(string name, int colour, GameObject slide, GameObject coll, GameObject des)
