@@ -55,6 +55,18 @@ public static class Scene
 		return Engine.Template(go);
 	}
 
+	// a combo popup: count, score and a title on a background
+	static void Bonus<T>(string path) where T : Component
+	{
+		GameObject go = Obj(path.Substring(6), null, 0, 0, 0);
+		T bonus = go.AddComponent<T>();
+		typeof(T).GetField("tm1").SetValue(bonus, Text("Num", go, 0, 0, 0));
+		typeof(T).GetField("tm2").SetValue(bonus, Text("Score", go, 0, -0.5f, 0));
+		typeof(T).GetField("tm3").SetValue(bonus, Text("Combo", go, 0, 0.5f, 0, "Combo"));
+		typeof(T).GetField("ts").SetValue(bonus, Sprite("Bg", go, 0, 0, 0.1f));
+		Engine.Template(go, path);
+	}
+
 	static GameObject Marker(string name, GameObject parent, float x, float y, float z)
 	{
 		GameObject go = Obj(name, parent, x, y, z);
@@ -75,18 +87,8 @@ public static class Scene
 		tk2dTextMesh score = Text("ScorePartic", null, 0, 0, 0);
 		score.gameObject.AddComponent<DestroyScore>();
 		Engine.Template(score.gameObject, "Other/ScorePartic");
-		ConBosScore bonus = Obj("ConBonsScorePartic", null, 0, 0, 0).AddComponent<ConBosScore>();
-		bonus.tm1 = Text("Num", bonus.gameObject, 0, 0, 0);
-		bonus.tm2 = Text("Score", bonus.gameObject, 0, -0.5f, 0);
-		bonus.tm3 = Text("Combo", bonus.gameObject, 0, 0.5f, 0, "Combo");
-		bonus.ts = Sprite("Bg", bonus.gameObject, 0, 0, 0.1f);
-		Engine.Template(bonus.gameObject, "Other/ConBonsScorePartic");
-		ConBosScore1 bonus1 = Obj("ConBonsScorePartic1", null, 0, 0, 0).AddComponent<ConBosScore1>();
-		bonus1.tm1 = Text("Num", bonus1.gameObject, 0, 0, 0);
-		bonus1.tm2 = Text("Score", bonus1.gameObject, 0, -0.5f, 0);
-		bonus1.tm3 = Text("Combo", bonus1.gameObject, 0, 0.5f, 0, "Combo");
-		bonus1.ts = Sprite("Bg", bonus1.gameObject, 0, 0, 0.1f);
-		Engine.Template(bonus1.gameObject, "Other/ConBonsScorePartic1");
+		Bonus<ConBosScore>("Other/ConBonsScorePartic");
+		Bonus<ConBosScore1>("Other/ConBonsScorePartic1");
 
 		// the spline a shot ball's visual slides along into its place in the chain
 		GameObject slide = Obj("BallSpline", null, 0, 0, 0);
