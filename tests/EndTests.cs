@@ -4,21 +4,13 @@ using Xunit;
 
 public class EndTests
 {
-	/// <summary>The laser held across the track until the chain is gone.</summary>
-	static void WinWithLaser(Play p)
-	{
-		p.Run("click BtnShanDian");
-		CurvySpline track = GameObject.Find("Spline1").GetComponent<CurvySpline>();
-		p.Run(Play.Shot(track.Interpolate(track.DistanceToTF(40))) + " 14", "wait 1.5");
-	}
-
 	[Fact]
 	public void WinningShowsTheScoreSavesProgressAndGoesHome()
 	{
 		using (var p = new Play())
 		{
 			p.StartLevel(1, "click Item2");
-			WinWithLaser(p);
+			p.WinWithLaser();
 			Assert.True(Totalcontrol.isSucess);
 			Assert.Equal(Play.Position("Title_End"), Play.Position("SuccessTitle"));
 			Assert.Equal(Totalcontrol.GameScore.ToString(), Play.Text("Score"));
@@ -39,13 +31,13 @@ public class EndTests
 		using (var p = new Play())
 		{
 			p.StartLevel(1, "click Item2");
-			WinWithLaser(p);
+			p.WinWithLaser();
 			p.Run("click SuccessRestart", "wait 5");
 			Assert.False(Totalcontrol.isSucess);
 			Assert.Equal(10, Totalcontrol.ListObjLong1.Count);
 			Assert.Equal(Play.Position("Home_Start"), Play.Position("Home"));
 			p.Run("key Q");
-			WinWithLaser(p);
+			p.WinWithLaser();
 			p.Run("click Continue", "wait 1");
 			Assert.Equal(2, Shop.LevelId);
 			Assert.True(Shop.isShop);
@@ -135,7 +127,7 @@ public class EndTests
 			Assert.Equal(0, MainBgControl.PauseNum);
 			Assert.Equal(8, Play.Position("BuyItem_pannel").y);
 			Assert.False(Totalcontrol.isStop);
-			WinWithLaser(p);
+			p.WinWithLaser();
 			p.Run("key Escape", "wait 1.5");
 			Assert.Equal(0, MainBgControl.PauseNum);
 		}

@@ -68,6 +68,22 @@ public sealed class Play : IDisposable
 		return runs.Any() ? Shot(runs.First()) : null;
 	}
 
+	/// <summary>A point on the first track that every ball of a chain passes.</summary>
+	public static Vector3 OnTrack
+	{
+		get
+		{
+			CurvySpline track = GameObject.Find("Spline1").GetComponent<CurvySpline>();
+			return track.Interpolate(track.DistanceToTF(40));
+		}
+	}
+
+	/// <summary>The laser held across the track until the chain is gone.</summary>
+	public void WinWithLaser()
+	{
+		Run("click BtnShanDian", Shot(OnTrack) + " 14", "wait 1.5");
+	}
+
 	public static string Shot(Vector3 p) { return FormattableString.Invariant($"shoot {p.x} {p.z}"); }
 
 	public void Dispose()

@@ -44,8 +44,7 @@ public class PowerTests
 			Assert.Equal("LightOff", sight.collection[sight.spriteId]);
 			GameObject[] chain = Totalcontrol.ListObjLong1.ToArray();
 			Assert.Equal(14, chain.Length);
-			CurvySpline track = GameObject.Find("Spline1").GetComponent<CurvySpline>();
-			p.Run(Play.Shot(track.Interpolate(track.DistanceToTF(40))) + " 15");
+			p.Run(Play.Shot(Play.OnTrack) + " 15");
 			Assert.False(DirectShow.isLightHit);
 			Assert.InRange(chain.Count(b => b == null), 11, 12);
 			Assert.Contains(chain, b => b != null && b.name != "Push(Clone)");

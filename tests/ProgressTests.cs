@@ -59,9 +59,7 @@ public class ProgressTests
 		using (var p = new Play(prefs))
 		{
 			p.StartLevel(1, "click Item2", "key Q");
-			p.Run("click BtnShanDian");
-			CurvySpline track = GameObject.Find("Spline1").GetComponent<CurvySpline>();
-			p.Run(Play.Shot(track.Interpolate(track.DistanceToTF(40))) + " 14", "wait 1.5");
+			p.WinWithLaser();
 			Assert.True(Totalcontrol.isSucess);
 		}
 		using (var p = new Play(prefs))

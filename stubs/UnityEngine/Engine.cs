@@ -235,8 +235,7 @@ namespace UnityEngine
 
 		static void Triggers()
 		{
-			Collider[] all = objects.Where(g => !g.destroyed && g.activeInHierarchy)
-				.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToArray();
+			Collider[] all = Colliders().ToArray();
 			foreach (Collider c in all) c.Prepare();
 			var now = new HashSet<(Collider, Collider)>();
 			var entered = new List<(Collider, Collider)>();
