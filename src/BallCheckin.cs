@@ -28,6 +28,7 @@ public class BallCheckin : MonoBehaviour {
 		if(endObj == null)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		if(Totalcontrol.isGameOver)
 		{

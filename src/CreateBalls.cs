@@ -123,12 +123,14 @@ public class CreateBalls : MonoBehaviour {
 			dir_dire=1;
 			// Puts an end-of-game marker at LastDis on each spline, once, because the flag is
 			// cleared straight after.
+			Destroy(Dirego1);
 			Dirego1=(GameObject)Object.Instantiate (BalOver);
 			DireSpeed=10f;
 			DireTf1 = Spline1.DistanceToTF(LastDis);
 			Dirego1.transform.position = Spline1.Interpolate(DireTf1);
 			isShowOverScore = false;
 			if(Spline2){
+				Destroy(Dirego2);
 				Dirego2=(GameObject)Object.Instantiate (BalOver);
 				DireTf2 = Spline2.DistanceToTF(LastDis);
 				Dirego2.transform.position = Spline2.Interpolate(DireTf2);
@@ -218,12 +220,12 @@ public class CreateBalls : MonoBehaviour {
 		XmlDocument xml = new XmlDocument();
 		xml.LoadXml(Temp);
 		XmlNodeList List = xml.SelectSingleNode("Balls").ChildNodes;		
-		GameRunSpeed = float.Parse(List[0].InnerText);
+		GameRunSpeed = float.Parse(List[0].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 		DoorNum = int.Parse(List[1].InnerText);
 		LongAmount=List[2].ChildNodes.Count; 
 		isFirst = int.Parse(List[3].InnerText);
-		Totalcontrol.RushTime = float.Parse(List[4].InnerText);
-		SpaceTime = float.Parse(List[5].InnerText);
+		Totalcontrol.RushTime = float.Parse(List[4].InnerText, System.Globalization.CultureInfo.InvariantCulture);
+		SpaceTime = float.Parse(List[5].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 		IniternalLA=LongAmount;
 		ZumaNumLong = new string[LongAmount];
 		ZumaState = new string[LongAmount];

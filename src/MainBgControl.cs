@@ -170,7 +170,7 @@ public class MainBgControl : MonoBehaviour {
 		LeftBg.transform.position = LeftStart.transform.position;
 		RightBg.transform.position = RightStart.transform.position;
 		
-			audio.PlayOneShot(AudioClipOpenDoor, 1.0f);
+			audio.PlayOneShot(AudioClipCloseDoor, 1.0f);
 
 		MoveToPosition(LeftBg,LeftEnd.transform.position,1,iTween.EaseType.easeInQuint);
 		MoveToPosition(RightBg,RightEnd.transform.position,1,iTween.EaseType.easeInQuint);

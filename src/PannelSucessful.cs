@@ -53,12 +53,12 @@ public class PannelSucessful : MonoBehaviour {
 		BestScoreMesh.text = DataBase.GetBestScore().ToString();
 		
 		int starts = 0;
-		// Both tiers use the same threshold, so only 3 or 1 stars can result; the division is
+		// Three stars take 150 points and two stars 100 points per five balls; the division is
 		// integer, e.g. 23 balls gives 23/5 = 4, times 150 = 600 points.
 		if (Totalcontrol.GameScore >= Totalcontrol.IniternalBallNum/5 * 150) 
 		{
 			starts = 3;
-		} else if (Totalcontrol.GameScore >=Totalcontrol.IniternalBallNum/5 * 150) 
+		} else if (Totalcontrol.GameScore >=Totalcontrol.IniternalBallNum/5 * 100) 
 		{
 			starts = 2;
 		} else 

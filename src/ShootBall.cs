@@ -99,7 +99,7 @@ public class ShootBall : MonoBehaviour {
 							}
 						}
 						//========点击了某个区域发射==============
-						if(Input.GetKeyUp(KeyCode.Mouse0) || (Input.touchCount >0 && Input.GetTouch(0).phase == TouchPhase.Canceled )){
+						if(Input.GetKeyUp(KeyCode.Mouse0) || (Input.touchCount >0 && Input.GetTouch(0).phase == TouchPhase.Ended )){
 							DirectShow.isTouch = false;
 
 							// isShooting is set here and only cleared when the move-forward tween

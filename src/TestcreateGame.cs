@@ -75,6 +75,7 @@ public class TestcreateGame : MonoBehaviour {
 	//在工作文件夹中创建工作表
 	void CreateXml()
 	{
+		CreateTxt();
 		string writePath = Application.dataPath + "/Resources/" + "GameBall.xml";
 		 if(!System.IO.File.Exists(writePath))
          {

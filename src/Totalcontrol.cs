@@ -252,7 +252,7 @@ public class Totalcontrol : MonoBehaviour {
                             // Each Push object starts a new segment, so the first-gap flag is
                             // reset for it.
                             exe = true; //小球是否超前
-				if((Obj_long1[i-1].GetComponent<SpriteBall>().distanced-Obj_long1[i].GetComponent<PushBall>().distanced)>0.5f){
+				if(Obj_long1[i-1].gameObject.name!="Push(Clone)"&&(Obj_long1[i-1].GetComponent<SpriteBall>().distanced-Obj_long1[i].GetComponent<PushBall>().distanced)>0.5f){
 					if(exe){
 						exe=false;
 						RefConnect1(i-1);
@@ -261,7 +261,7 @@ public class Totalcontrol : MonoBehaviour {
 						
 					Obj_long1[i-1].GetComponent<SpriteBall>().isRunBack=true;
 				}else{
-					if(i==1){
+					if(i==1&&Obj_long1[0].gameObject.name!="Push(Clone)"){
 						Obj_long1[0].GetComponent<SpriteBall>().state=SpriteBall.BunState.Farward;
 					}
 				}	
@@ -308,7 +308,7 @@ public class Totalcontrol : MonoBehaviour {
 		for(int i=Obj_long2.Length-1;i>0;i--){
 			if(Obj_long2[i].gameObject.name=="Push(Clone)"){
                             exe = true; //小球是否超前
-				if((Obj_long2[i-1].GetComponent<SpriteBall>().distanced-Obj_long2[i].GetComponent<PushBall>().distanced)>0.5f){
+				if(Obj_long2[i-1].gameObject.name!="Push(Clone)"&&(Obj_long2[i-1].GetComponent<SpriteBall>().distanced-Obj_long2[i].GetComponent<PushBall>().distanced)>0.5f){
                         if (exe)
                         {
                             exe = false;
@@ -318,7 +318,7 @@ public class Totalcontrol : MonoBehaviour {
 						
 					    Obj_long2[i-1].GetComponent<SpriteBall>().isRunBack=true;
 				    }else{
-					    if(i==1){
+					    if(i==1&&Obj_long2[0].gameObject.name!="Push(Clone)"){
 						    Obj_long2[0].GetComponent<SpriteBall>().state=SpriteBall.BunState.Farward;
 					    }
                     }

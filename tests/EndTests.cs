@@ -26,6 +26,20 @@ public class EndTests
 	}
 
 	[Fact]
+	public void AWinScoringBetweenTheTiersGetsTwoStars()
+	{
+		using (var p = new Play(null, 5))
+		{
+			p.StartLevel(1, "click Item2");
+			p.Run(Play.ShotAtRun(Totalcontrol.Obj_long1), "wait 1");
+			p.Run(Play.ShotAtRun(Totalcontrol.Obj_long1), "wait 1");
+			p.WinWithLaser();
+			Assert.InRange(Totalcontrol.GameScore, 200, 299);
+			Assert.Equal(2, DataBase.GetStartNum(1));
+		}
+	}
+
+	[Fact]
 	public void RestartPlaysTheLevelAgainAndContinueOpensTheNextShop()
 	{
 		using (var p = new Play())
@@ -147,7 +161,7 @@ public class EndTests
 			Assert.Equal(3, DataBase.GetStartNum(2));
 			Assert.Equal(3, DataBase.GetMaxLevel());
 			Shop.LevelId = 1;
-			Totalcontrol.GameScore = 599;
+			Totalcontrol.GameScore = 399;
 			panel.SendMessage("ShowSucessful");
 			Assert.Equal(1, DataBase.GetStartNum(1));
 			Assert.Equal(3, DataBase.GetMaxLevel());

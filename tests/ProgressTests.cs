@@ -99,6 +99,20 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void TheBallPoolToolWritesItsFileBeforeThePoolsAreMade()
+	{
+		string written = Path.Combine(Application.dataPath, "Resources", "GameBall.xml");
+		File.Delete(written);
+		using (var p = new Play())
+		{
+			Assert.Contains("createXml OK!", p.Run("key B"));
+			Assert.Contains("<Easy>" + string.Join(",", TestcreateGame.RandomGameEasy) + "</Easy>", File.ReadAllText(written));
+			Assert.DoesNotContain("ERROR", p.Output);
+		}
+		File.Delete(written);
+	}
+
+	[Fact]
 	public void SavedValuesStartFromTheirDefaults()
 	{
 		using (var p = new Play())

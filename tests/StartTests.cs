@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -54,6 +55,22 @@ public class StartTests
 			Assert.True((Totalcontrol.ListObjLong1[0].transform.position - head).magnitude > 0.5f);
 			Assert.DoesNotContain("ERROR", p.Output);
 		}
+	}
+
+	[Fact]
+	public void TheLevelFileReadsTheSameUnderACommaDecimalLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			using (var p = new Play())
+			{
+				p.StartLevel(1);
+				Assert.Equal(new[] { 1.5f, 2, 13 }, new[] { CreateBalls.GameRunSpeed, Totalcontrol.RushTime, Play.Field<float>(GameObject.Find("Road").GetComponent<CreateBalls>(), "SpaceTime") });
+			}
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
