@@ -36,9 +36,7 @@ public class DataBase : MonoBehaviour {
 	//音乐开关状态
 	public static  int GetMusic()
 	{
-		int dex = 0;
-		dex = PlayerPrefs.GetInt("MusicState",1);
-		return dex;
+		return PlayerPrefs.GetInt("MusicState",1);
 	}
 	public static  void SetMusic(int dex)
 	{
@@ -48,9 +46,7 @@ public class DataBase : MonoBehaviour {
 	//声音开关状态
 	public static  int GetSound()
 	{
-		int dex = 0;
-		dex = PlayerPrefs.GetInt("SoundState",1);
-		return dex;
+		return PlayerPrefs.GetInt("SoundState",1);
 	}
 	public static  void SetSound(int dex)
 	{
@@ -60,9 +56,7 @@ public class DataBase : MonoBehaviour {
 	//关卡保存
 	public static  int GetMaxLevel()
 	{
-		int dex = 0;
-		dex = PlayerPrefs.GetInt("MAXLEVEL",1);
-		return dex;
+		return PlayerPrefs.GetInt("MAXLEVEL",1);
 	}
 	/// <summary>
 	/// Only raises the stored level; passing a lower or equal value leaves it unchanged.
@@ -79,9 +73,7 @@ public class DataBase : MonoBehaviour {
 	//map
 	public static  int GetStartNum(int dex)
 	{
-		int b = 0;
-		b = PlayerPrefs.GetInt("START"+dex,0);
-		return b;
+		return PlayerPrefs.GetInt("START"+dex,0);
 	}
 	/// <summary>
 	/// Keeps the best star count per level under key "START" plus the level index; lower results
@@ -99,9 +91,7 @@ public class DataBase : MonoBehaviour {
 	//钱管理
 	public static  int GetCoin()
 	{
-		int Num = 0;
-		Num = PlayerPrefs.GetInt(TOTALCOINNAME,InitainCoin);
-		return Num;
+		return PlayerPrefs.GetInt(TOTALCOINNAME,InitainCoin);
 	}
 	public static  void AddCoin(int dex)
 	{
@@ -120,9 +110,7 @@ public class DataBase : MonoBehaviour {
 	//道具信息管理
 	public static  int GetDaoju(string mes)
 	{
-		int b = 0;
-		b = PlayerPrefs.GetInt(mes,0);
-		return b;
+		return PlayerPrefs.GetInt(mes,0);
 
 	}
 	/// <summary>
@@ -131,33 +119,33 @@ public class DataBase : MonoBehaviour {
 	/// </summary>
 	public static  void SetDaoju(int Itemid ,int num)
 	{
-		string g = string.Empty;
+		string key = string.Empty;
 
 		switch(Itemid)
 		{
 			case 0://彩弹
 			{
-				g = CAIDAN_NUM;
+				key = CAIDAN_NUM;
 			}break;
 			case 2://激光
 			{
-				g = JIGUANG_NUM;
+				key = JIGUANG_NUM;
 			}break;
 			case 1://导流
 			{
-				g = DAOLIU_NUM;
+				key = DAOLIU_NUM;
 			}break;
 			case 3://炸弹
 			{
-				g = ZHADAN_NUM;
+				key = ZHADAN_NUM;
 			}break;
 			case 4://暂停
 			{
-				g = ZANTING_NUM;
+				key = ZANTING_NUM;
 			}break;
 		}
-		int dex = PlayerPrefs.GetInt(g,0);
-		PlayerPrefs.SetInt(g,(num+dex));
+		int dex = PlayerPrefs.GetInt(key,0);
+		PlayerPrefs.SetInt(key,(num+dex));
 	}
 	/// <summary>
 	/// Decrements one use with no lower bound; callers must check GetDaoju first.
@@ -171,8 +159,7 @@ public class DataBase : MonoBehaviour {
 	//最高记录
 	public static  int GetBestScore()
 	{
-		int g = PlayerPrefs.GetInt("BESTSCORE",0);
-		return g;
+		return PlayerPrefs.GetInt("BESTSCORE",0);
 	}
 	/// <summary>
 	/// Best score only ever increases.
