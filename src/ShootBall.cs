@@ -44,8 +44,8 @@ public class ShootBall : MonoBehaviour {
 	
 	void CreateBall(){
 		CreateNewBall2();
-		CreateNewBall3();
 		CreateNewBall1();
+		CreateNewBall3();
 		isShoot = false;
 		isShooting = false;
 	}
@@ -64,12 +64,12 @@ public class ShootBall : MonoBehaviour {
 		
 		if(isShoot){
 			isShoot = false;
-			CreateNewBall1();
+			CreateNewBall3();
 		}
-		// A nil third slot is refilled every frame; CreateNewBall1 does nothing while RandomObj_id
+		// A nil third slot is refilled every frame; CreateNewBall3 does nothing while RandomObj_id
 		// is empty.
 		if(gameball3 == null){
-			CreateNewBall1();
+			CreateNewBall3();
 			isShoot = false;
 		}
 		if(!isShooting){
@@ -133,9 +133,7 @@ public class ShootBall : MonoBehaviour {
                 if (!Totalcontrol.RandomObj_id.Contains(gameball1.GetComponent<SpriteBall>().ColorId))
                 {
                     Destroy(gameball1);
-                    // CreateNewBall3 refills slot one (gameball1) at the large 0.4 scale; slot
-                    // names and method numbers are crossed.
-                    CreateNewBall3();
+                    CreateNewBall1();
                 }
                 if (!Totalcontrol.RandomObj_id.Contains(gameball2.GetComponent<SpriteBall>().ColorId))
                 {
@@ -147,7 +145,7 @@ public class ShootBall : MonoBehaviour {
                     if (!Totalcontrol.RandomObj_id.Contains(gameball3.GetComponent<SpriteBall>().ColorId))
                     {
                         Destroy(gameball3);
-                        CreateNewBall1();
+                        CreateNewBall3();
                     }
                 }
 			
@@ -160,7 +158,7 @@ public class ShootBall : MonoBehaviour {
 	
 	#region 创建球的方法
 	
-	void CreateNewBall1(){
+	void CreateNewBall3(){
 		// Only fills the third slot when empty, then snaps the first two balls onto their markers
 		// in case a tween left them off.
 		if(gameball3 == null && Totalcontrol.RandomObj_id.Count>0){
@@ -205,7 +203,7 @@ public class ShootBall : MonoBehaviour {
 	}
 	
 	
-	public void CreateNewBall3(){
+	public void CreateNewBall1(){
 		//1处创建第一个球
 		int random3 = Random.Range(0,Totalcontrol.RandomObj_id.Count);
 		random3 = Totalcontrol.RandomObj_id[random3];
