@@ -23,9 +23,9 @@ public class Btn_SendMes : MonoBehaviour {
 			if(!Totalcontrol.isSucess && !Totalcontrol.isGameOver)
 			{
 
-			GameObject a = GameObject.Find(TarName);
+			GameObject target = GameObject.Find(TarName);
 			// Find returns null if TarName matches no active object, and SendMessage on it throws.
-			a.SendMessage(FuncName);
+			target.SendMessage(FuncName);
 		}
 
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ConBosScore : MonoBehaviour {
 
-	float a;
+	float lifeTime;
 
 	public tk2dTextMesh tm1;
 	public tk2dTextMesh tm2;
@@ -15,21 +15,21 @@ public class ConBosScore : MonoBehaviour {
 	internal int ComBosScore;
 	// Use this for initialization
 	void Start () {
-		a = 0;
+		lifeTime = 0;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		tm1.text = ComBosNum.ToString();
 		tm2.text ="+"+ ComBosScore.ToString();
-		a+=Time.deltaTime;
+		lifeTime+=Time.deltaTime;
 
-		if(a>4)
+		if(lifeTime>4)
 		{
 			Destroy(gameObject);
 
 		}
-		if(a<0.5f)
+		if(lifeTime<0.5f)
 		{
 			transform.Translate(Vector3.back*Time.deltaTime*1.6f); 
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ConBosScore1 : MonoBehaviour {
 
-	float a;
+	float lifeTime;
 
 	public tk2dTextMesh tm1;
 	public tk2dTextMesh tm2;
@@ -15,16 +15,16 @@ public class ConBosScore1 : MonoBehaviour {
 	internal int ComBosScore;
 	// Use this for initialization
 	void Start () {
-		a = 0;
+		lifeTime = 0;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		tm1.text = ComBosNum.ToString();
 		tm2.text ="+"+ ComBosScore.ToString();
-		a+=Time.deltaTime;
+		lifeTime+=Time.deltaTime;
 
-		if(a>1.2f)
+		if(lifeTime>1.2f)
 		{
 			Destroy(gameObject);
 			

@@ -77,7 +77,7 @@ public class CreateBalls : MonoBehaviour {
 	private GameObject[] TemporaryObj2;
 
 	/// <summary>
-	/// Reads the ball pools first, because ReadeDate spawns chains that need EasyState, MiddleState
+	/// Reads the ball pools first, because ReadData spawns chains that need EasyState, MiddleState
 	/// and HightState to be filled.
 	/// </summary>
 	private IEnumerator Start () {
@@ -100,7 +100,7 @@ public class CreateBalls : MonoBehaviour {
 			RushTime = 0;
 			// Only runs when Spline1 is present, so a level without Spline1 never loads its level
 			// data.
-			ReadeDate ();
+			ReadData ();
 		}
 		if (Spline2 && balDire){
 			DireSpeed=10f;
@@ -214,7 +214,7 @@ public class CreateBalls : MonoBehaviour {
 	/// Level child order is fixed: speed, door count, chain list (each chain has size then
 	/// difficulty), first-spawn flag, rush time, spawn interval. Any reordering breaks the parse.
 	/// </summary>
-	public void ReadeDate(){
+	public void ReadData(){
 		int isFirst = 0;
 		string Temp = Resources.Load ("Level/level_"+Shop.LevelId).ToString();
 		XmlDocument xml = new XmlDocument();
@@ -349,7 +349,7 @@ public class CreateBalls : MonoBehaviour {
 		yield return new WaitForSeconds(0.7f);
 		// Marks the game as begun only after the chain is moving. Update uses this before it will
 		// force early spawns.
-		cc ();
+		SetBegin ();
 	}
 	private IEnumerator initialiseRole2(int Size,int[] ZumaState){
 		int BeginBall=UnityEngine.Random.Range(0,(ZumaState.Length - Size));
@@ -399,11 +399,11 @@ public class CreateBalls : MonoBehaviour {
 		}else yield return new WaitForSeconds(0.5f);
 		isGo2 = true;
 		yield return new WaitForSeconds(0.7f);
-		cc ();
+		SetBegin ();
 	}
 	
 
-	private void cc(){
+	private void SetBegin(){
 		//save is touch to begin
 		Totalcontrol.isBegin=true;
 	}

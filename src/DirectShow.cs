@@ -9,12 +9,12 @@ public class DirectShow : MonoBehaviour {
 	public static bool isLightHit;
 	public static int LightHitNum;
 	string DirecState = "";            //Indicates the state of the current sight
-	float timecoun = 0;                //used to display more than one sight
+	float timeCount = 0;               //used to display more than one sight
 	void Start () {
 		LightHitNum = 0;
 		isLightHit = false;		
 	}
-	float testDis = 0;
+	float lastDis = 0;
 	/// <summary>
 	/// Shows the sight sprite according to the aim-line and light modes. While light is on, the
 	/// ball is shrunk to near zero so it can't be seen.
@@ -37,20 +37,20 @@ public class DirectShow : MonoBehaviour {
 			}else{
 				balls.transform.localScale = new Vector3(1f,1f,1f);
 				LightBg.gameObject.SetActive(false);
-				int Temp = 0;
-				timecoun+=Time.deltaTime;
+				int frame = 0;
+				timeCount+=Time.deltaTime;
 				// Cycles frames 0, 1 and 2 every 0.2 s over a 0.6 s loop.
-				if(timecoun>0.6f){
-					timecoun = 0;
-				}else if(timecoun>0.4f){
-					Temp = 2;
-				}else if(timecoun>0.2f){
-					Temp = 1;
-				}else if(timecoun>0f){
-					Temp = 0;
+				if(timeCount>0.6f){
+					timeCount = 0;
+				}else if(timeCount>0.4f){
+					frame = 2;
+				}else if(timeCount>0.2f){
+					frame = 1;
+				}else if(timeCount>0f){
+					frame = 0;
 				}
-				if(isTouch)DirecState = "DirectOn"+Temp;
-				else DirecState = "DirectOff"+Temp;
+				if(isTouch)DirecState = "DirectOn"+frame;
+				else DirecState = "DirectOff"+frame;
 				DirctSprite.spriteId = DirctSprite.GetSpriteIdByName(DirecState);
 			}
 		}else if(isLightHit){
@@ -102,10 +102,10 @@ public class DirectShow : MonoBehaviour {
 		
 		
 		// A change in the ray distance under 0.15 is ignored, so the sight does not jitter.
-		if(Mathf.Abs(testDis - distanceToGround)<0.15f){
-			EffeDis = testDis;
+		if(Mathf.Abs(lastDis - distanceToGround)<0.15f){
+			EffeDis = lastDis;
 		}else{
-			testDis = distanceToGround;
+			lastDis = distanceToGround;
 			EffeDis = distanceToGround;
 		}
 		if(isLightHit){

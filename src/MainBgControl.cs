@@ -261,7 +261,7 @@ public class MainBgControl : MonoBehaviour {
 	/// Builds a straight three-point iTween path: start, midpoint, end. For start (0,0,0) and end
 	/// (4,2,0) the midpoint is (2,1,0).
 	/// </summary>
-	void MoveToPosition(GameObject me ,Vector3 target,float MoveTime , iTween.EaseType abc)
+	void MoveToPosition(GameObject me ,Vector3 target,float MoveTime , iTween.EaseType easeType)
 	{
 		Vector3 startPosition = me.transform.position;
 		Vector3 endPosition = target;
@@ -269,14 +269,14 @@ public class MainBgControl : MonoBehaviour {
 		path[0] = startPosition;
 		path[1] = (startPosition + endPosition)/2;
 		path[2] = endPosition;
-		Hashtable test = new Hashtable();
-		test.Add("Time",MoveTime);
-		test.Add("LoopType",iTween.LoopType.none);
-		test.Add("EaseType",abc);
-		test.Add("OnCompleteTarget",gameObject);
-		test.Add("OnCompleteParams",(me.transform).gameObject);
-		test.Add("path",path);   //其实还可以把原始路径改成曲线
-		iTween.MoveTo((me.transform).gameObject,test);
+		Hashtable parm = new Hashtable();
+		parm.Add("Time",MoveTime);
+		parm.Add("LoopType",iTween.LoopType.none);
+		parm.Add("EaseType",easeType);
+		parm.Add("OnCompleteTarget",gameObject);
+		parm.Add("OnCompleteParams",(me.transform).gameObject);
+		parm.Add("path",path);   //其实还可以把原始路径改成曲线
+		iTween.MoveTo((me.transform).gameObject,parm);
 	}
 
 	//音乐开关

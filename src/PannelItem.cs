@@ -82,7 +82,7 @@ public class PannelItem : MonoBehaviour {
 		}
 	}
 
-	void MoveToPosition(GameObject me, Vector3 target,float MoveTime, iTween.EaseType abc)
+	void MoveToPosition(GameObject me, Vector3 target,float MoveTime, iTween.EaseType easeType)
 	{
 		Vector3 startPos = me.transform.position;
 		Vector3 end = target;
@@ -95,7 +95,7 @@ public class PannelItem : MonoBehaviour {
 		Hashtable parm = new Hashtable(); 
 		parm.Add("Time",MoveTime);
 		parm.Add("LoopType",iTween.LoopType.none);
-		parm.Add("EaseType",abc);
+		parm.Add("EaseType",easeType);
 		parm.Add("oncomplete","AnimationEnd");
 		parm.Add("OnCompleteTarget",this.gameObject);
 		parm.Add("OnCompleteParams",me.transform.gameObject);

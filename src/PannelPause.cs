@@ -145,7 +145,7 @@ public class PannelPause : MonoBehaviour {
 		go.SendMessage("CloseShopBackDoor");  
 	}
 
-	void MoveToPosition(GameObject me, GameObject target,float MoveTime, iTween.EaseType abc)
+	void MoveToPosition(GameObject me, GameObject target,float MoveTime, iTween.EaseType easeType)
 	{
 		Vector3 startPos = me.transform.position;
 		Vector3 end = target.transform.position;
@@ -156,7 +156,7 @@ public class PannelPause : MonoBehaviour {
 		Hashtable parm = new Hashtable(); 
 		parm.Add("Time",MoveTime);
 		parm.Add("LoopType",iTween.LoopType.none);
-		parm.Add("EaseType",abc);
+		parm.Add("EaseType",easeType);
 		parm.Add("oncomplete","AnimationEnd");
 		parm.Add("OnCompleteTarget",this.gameObject);
 		parm.Add("OnCompleteParams",me.transform.gameObject);

@@ -16,7 +16,7 @@ public class PushBall : MonoBehaviour {
 	internal bool isSprint=false;
 	internal bool isDie=false;
 	internal int LongNum;
-	private float  PrintTime;
+	private float  SprintTime;
 
 	// Use this for initialization
 	void Start () 
@@ -45,8 +45,8 @@ public class PushBall : MonoBehaviour {
 
 												if (CreateBalls.isGo1) {
 														if (isSprint) {
-																PrintTime += Time.deltaTime;
-																if (PrintTime > Totalcontrol.RushTime) {
+																SprintTime += Time.deltaTime;
+																if (SprintTime > Totalcontrol.RushTime) {
 																		isSprint = false;
 																}
 																if (!isExe) {
@@ -68,8 +68,8 @@ public class PushBall : MonoBehaviour {
 
 												if (CreateBalls.isGo2) {
 														if (isSprint) {
-																PrintTime += Time.deltaTime;
-																if (PrintTime > Totalcontrol.RushTime) {
+																SprintTime += Time.deltaTime;
+																if (SprintTime > Totalcontrol.RushTime) {
 																		isSprint = false;
 																}
 																if (!isExe) {

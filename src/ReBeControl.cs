@@ -3,7 +3,7 @@ using UnityEngine;
 public class ReBeControl : MonoBehaviour {
 
 	public tk2dSlicedSprite my;
-	private float timecou;
+	private float timeCount;
 	public float Alltime;
 	public float speed;
 	// Use this for initialization
@@ -16,13 +16,13 @@ public class ReBeControl : MonoBehaviour {
 	{
 		// Alpha falls in the first half of Alltime, rises in the second, then snaps back to
 		// opaque.
-		timecou += Time.deltaTime;
-		if (timecou > Alltime) 
+		timeCount += Time.deltaTime;
+		if (timeCount > Alltime) 
 		{
-			timecou=0;
+			timeCount=0;
 			my.color=new Color(1,1,1,1);	
 		}
-		else if (timecou > Alltime/2) 
+		else if (timeCount > Alltime/2) 
 		{
 			my.color+=new Color(0,0,0,Time.deltaTime*speed);	
 		}else

@@ -30,11 +30,11 @@ public class ShootBall : MonoBehaviour {
 
 	public GameObject GuangliPos;
 	public GameObject Guangli;
-	public static bool isChenkColor = false;
+	public static bool isCheckColor = false;
 	
 	
 	void Start(){
-		isChenkColor = false;
+		isCheckColor = false;
 		isShooting = true;
 		second = new Vector3(0.2f,0.2f,0.2f);
 		isCaiDan = false;
@@ -127,7 +127,7 @@ public class ShootBall : MonoBehaviour {
 		
 		// Queued balls whose colour no longer appears in RandomObj_id are replaced; the flag stays
 		// set until the board is still in play and has colours.
-		if(isChenkColor){
+		if(isCheckColor){
             if (!Totalcontrol.isGameOver && !Totalcontrol.isSucess && Totalcontrol.RandomObj_id.Count > 0)
             {
                 if (!Totalcontrol.RandomObj_id.Contains(gameball1.GetComponent<SpriteBall>().ColorId))
@@ -149,7 +149,7 @@ public class ShootBall : MonoBehaviour {
                     }
                 }
 			
-                isChenkColor = false;
+                isCheckColor = false;
             }
 		}
 		

@@ -24,7 +24,7 @@ public class SpriteBall : MonoBehaviour {
 
 		List<GameObject> CdObj = new List<GameObject>();
 		List<SpriteBall> RunUpball = new List<SpriteBall> ();
-		List<SpriteBall> testball = new List<SpriteBall> ();
+		List<SpriteBall> backBalls = new List<SpriteBall> ();
 		bool isCheckover;
 		bool isDieOver;
 		public int Colordex;
@@ -1383,8 +1383,8 @@ public class SpriteBall : MonoBehaviour {
 		/// </summary>
 		internal void BackwardRun1()
 		{
-			testball.Clear ();
-			testball.Add (this);
+			backBalls.Clear ();
+			backBalls.Add (this);
 			// Every ball ahead back to the first push ball or rolling-back ball is set to Backward
 			// together with this one.
 			for (int a = id-1; a > -1; a--) {
@@ -1395,13 +1395,13 @@ public class SpriteBall : MonoBehaviour {
 					if (balls1.isRunBack) {
 						a = -1;
 					} else {
-						testball.Add (balls1);
+						backBalls.Add (balls1);
 					}
 				}
 
 			}
-			for (int a = testball.Count-1; a >=0; a--) {
-				testball[a].state = BunState.Backward;
+			for (int a = backBalls.Count-1; a >=0; a--) {
+				backBalls[a].state = BunState.Backward;
 				istwoCheck = false;
 			}
 
@@ -1410,8 +1410,8 @@ public class SpriteBall : MonoBehaviour {
 
 		internal void BackwardRun2()
 		{
-			testball.Clear ();
-			testball.Add (this);
+			backBalls.Clear ();
+			backBalls.Add (this);
 			for (int a = id-1; a > -1; a--) {
 				if (Totalcontrol.Obj_long2[a].gameObject.name == "Push(Clone)") {
 					a = -1;
@@ -1420,13 +1420,13 @@ public class SpriteBall : MonoBehaviour {
 					if (balls1.isRunBack) {
 						a = -1;
 					} else {
-						testball.Add (balls1);
+						backBalls.Add (balls1);
 					}
 				}
 				
 			}
-			for (int a = testball.Count-1; a >=0; a--) {
-				testball[a].state = BunState.Backward;
+			for (int a = backBalls.Count-1; a >=0; a--) {
+				backBalls[a].state = BunState.Backward;
 				istwoCheck = false;
 			}
 			

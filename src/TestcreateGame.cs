@@ -81,7 +81,7 @@ public class TestcreateGame : MonoBehaviour {
          {
 		
 			XmlDocument writer = new XmlDocument();
-			XmlElement customers = writer.CreateElement("Balls");
+			XmlElement root = writer.CreateElement("Balls");
 			
 			XmlElement EasyParent = writer.CreateElement("Easy");
 			XmlElement MiddleParent = writer.CreateElement("Middle");
@@ -103,10 +103,10 @@ public class TestcreateGame : MonoBehaviour {
 				HightParent.InnerText =HightParent.InnerText+","+RandomGameHight[i].ToString();
 			}
 			
-			customers.AppendChild(EasyParent);
-			customers.AppendChild(MiddleParent);
-			customers.AppendChild(HightParent);
-			writer.AppendChild(customers);
+			root.AppendChild(EasyParent);
+			root.AppendChild(MiddleParent);
+			root.AppendChild(HightParent);
+			writer.AppendChild(root);
 			writer.Save(writePath);
 			
 			Debug.Log("createXml OK!");

@@ -374,7 +374,7 @@ public class Totalcontrol : MonoBehaviour {
 				    }
 			    }
 		    }
-		    ShootBall.isChenkColor=true;
+		    ShootBall.isCheckColor=true;
 	    }
 
         //让连接球没被击中的往后退
