@@ -335,7 +335,7 @@ public class CreateBalls : MonoBehaviour {
 			AllBalls[i].rotation = Spline1.GetOrientationFast(tf[i]);  //rotation the balls
 		}
 		for(int i=0;i<Totalcontrol.ListObjLong1.Count;i++){
-			Totalcontrol.Obj_long1[i] = Totalcontrol.ListObjLong1[i].gameObject as GameObject;  //save the num of Balls
+			Totalcontrol.Obj_long1[i] = Totalcontrol.ListObjLong1[i];  //save the num of Balls
 		}
 		Totalcontrol.isexecuted = true;
 		if(isLong1First){
@@ -389,7 +389,7 @@ public class CreateBalls : MonoBehaviour {
 			AllBalls[i].rotation = Spline2.GetOrientationFast(tf[i]);	//rotation the balls
 		}
 		for(int i=0;i<Totalcontrol.ListObjLong2.Count;i++){
-			Totalcontrol.Obj_long2[i] = Totalcontrol.ListObjLong2[i].gameObject as GameObject;	//save the num of Balls
+			Totalcontrol.Obj_long2[i] = Totalcontrol.ListObjLong2[i];	//save the num of Balls
 		}
 		Totalcontrol.isexecuted = true;
 		if(isLong2First){

@@ -52,10 +52,10 @@ public class DieDoorAnimation : MonoBehaviour {
 		// 3.
 		path[1] = (Start + End)/2;				
 		path[2] = End;
-		iTween.MoveTo (me.transform.gameObject, iTween.Hash("speed",3,"LoopType", iTween.LoopType.none,
+		iTween.MoveTo (me, iTween.Hash("speed",3,"LoopType", iTween.LoopType.none,
 			                                                    "EaseType", iTween.EaseType.linear,
 			                                                    "OnCompleteTarget", this.gameObject,
-			                                                    "OnCompleteParams",me.transform.gameObject,
+			                                                    "OnCompleteParams",me,
 			                                                    "path",path));  
 	}
 }

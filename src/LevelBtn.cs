@@ -7,7 +7,6 @@ public class LevelBtn : MonoBehaviour {
     public tk2dTextMesh LeveNum;
     public tk2dSlicedSprite Start1, Start2, Start3;
     private bool isDown = false;
-    private string levelstr;
     public int a;
     public float y;
     public tk2dSlicedSprite LightBgClone;
@@ -17,8 +16,7 @@ public class LevelBtn : MonoBehaviour {
         y = transform.position.y;
         // The level id is parsed from the object name, so each button must be named "levelBtn_"
         // followed by a number, or int.Parse throws.
-        levelstr = gameObject.name.Replace("levelBtn_", string.Empty);
-        levelId = int.Parse(levelstr);
+        levelId = int.Parse(gameObject.name.Replace("levelBtn_", string.Empty));
         if (DataBase.GetMaxLevel() == levelId)
         {
             GameObject go1 = GameObject.Find("MaxLevel");
@@ -75,9 +73,8 @@ public class LevelBtn : MonoBehaviour {
             // s.
             MainBgControl.isColse = true;
             Shop.isShop = true;
-            string prefabName = "Other/flare 24";
-            GameObject prefab1 = Resources.Load(prefabName) as GameObject;
-            GameObject effectFlame1 = (GameObject)Instantiate(prefab1, transform.position, transform.rotation);
+            GameObject prefab1 = Resources.Load("Other/flare 24") as GameObject;
+            Instantiate(prefab1, transform.position, transform.rotation);
             yield return new WaitForSeconds(0.7f);
             GameObject go = GameObject.Find("Shop");
             go.SendMessage("ShowShop", levelId);

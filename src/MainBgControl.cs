@@ -264,19 +264,18 @@ public class MainBgControl : MonoBehaviour {
 	void MoveToPosition(GameObject me ,Vector3 target,float MoveTime , iTween.EaseType easeType)
 	{
 		Vector3 startPosition = me.transform.position;
-		Vector3 endPosition = target;
 		Vector3 [] path = new Vector3 [3];
 		path[0] = startPosition;
-		path[1] = (startPosition + endPosition)/2;
-		path[2] = endPosition;
+		path[1] = (startPosition + target)/2;
+		path[2] = target;
 		Hashtable parm = new Hashtable();
 		parm.Add("Time",MoveTime);
 		parm.Add("LoopType",iTween.LoopType.none);
 		parm.Add("EaseType",easeType);
 		parm.Add("OnCompleteTarget",gameObject);
-		parm.Add("OnCompleteParams",(me.transform).gameObject);
+		parm.Add("OnCompleteParams",me);
 		parm.Add("path",path);   //其实还可以把原始路径改成曲线
-		iTween.MoveTo((me.transform).gameObject,parm);
+		iTween.MoveTo(me,parm);
 	}
 
 	//音乐开关

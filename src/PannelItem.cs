@@ -85,23 +85,22 @@ public class PannelItem : MonoBehaviour {
 	void MoveToPosition(GameObject me, Vector3 target,float MoveTime, iTween.EaseType easeType)
 	{
 		Vector3 startPos = me.transform.position;
-		Vector3 end = target;
 		Vector3[] path = new Vector3[3];
 		path[0] = startPos;
 		// The middle point is the midpoint, so the path is a straight line; e.g. from (0,8,0) to
 		// (0,0,-2) it passes (0,4,-1).
-		path[1] = (startPos + end) / 2;
-		path[2] = end;
+		path[1] = (startPos + target) / 2;
+		path[2] = target;
 		Hashtable parm = new Hashtable(); 
 		parm.Add("Time",MoveTime);
 		parm.Add("LoopType",iTween.LoopType.none);
 		parm.Add("EaseType",easeType);
 		parm.Add("oncomplete","AnimationEnd");
 		parm.Add("OnCompleteTarget",this.gameObject);
-		parm.Add("OnCompleteParams",me.transform.gameObject);
+		parm.Add("OnCompleteParams",me);
 		parm.Add("path",path);
 		
-		iTween.MoveTo(me.transform.gameObject, parm);
+		iTween.MoveTo(me, parm);
 	}
 
 	void OpenBg()

@@ -159,10 +159,10 @@ public class PannelPause : MonoBehaviour {
 		parm.Add("EaseType",easeType);
 		parm.Add("oncomplete","AnimationEnd");
 		parm.Add("OnCompleteTarget",this.gameObject);
-		parm.Add("OnCompleteParams",me.transform.gameObject);
+		parm.Add("OnCompleteParams",me);
 		
 		parm.Add("path",path);
 		
-		iTween.MoveTo(me.transform.gameObject, parm);
+		iTween.MoveTo(me, parm);
 	}
 }

@@ -19,8 +19,6 @@ public class ParticlControl : MonoBehaviour {
 			SpeedDir =-1;
 		}
 
-		ParticleEmitter myPart = GetComponent<ParticleEmitter>();
-		
 		Invoke("des",desTime);
 	}
 	

@@ -121,7 +121,7 @@ public class TestcreateGame : MonoBehaviour {
 	/// </summary>
 	public void GetXml()
 	{
-		string strXML = Resources.Load ("BtnPosition/GameBall").ToString();;
+		string strXML = Resources.Load ("BtnPosition/GameBall").ToString();
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml(strXML);
 		
