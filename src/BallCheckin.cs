@@ -33,7 +33,7 @@ public class BallCheckin : MonoBehaviour {
 		if(Totalcontrol.isGameOver)
 		{
 			transform.parent = endObj.transform;
-			transform.localPosition = new Vector3(0,0,0);
+			transform.localPosition = Vector3.zero;
 		}
 
 		if(gameObject.name == "qius")

@@ -85,7 +85,7 @@ public class MainBgControl : MonoBehaviour {
 	IEnumerator inst()
 	{
 		yield return new WaitForSeconds(1.4f);
-		GameObject go1 = (GameObject)Instantiate(LevelBg,new Vector3(0,0,0),transform.rotation);
+		GameObject go1 = (GameObject)Instantiate(LevelBg,Vector3.zero,transform.rotation);
 		GameObject go2 = (GameObject)Instantiate(ShopPannel,new Vector3(12,0,-2),transform.rotation);
 
 		go1.name = "Level";
@@ -144,7 +144,7 @@ public class MainBgControl : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.02f);
 		//主界面
-		MoveToPosition(MainMenu,new Vector3(0,0,0),0.5f,iTween.EaseType.easeInCubic);
+		MoveToPosition(MainMenu,Vector3.zero,0.5f,iTween.EaseType.easeInCubic);
 
 		yield return new WaitForSeconds(0.4f);
 		//小文字
@@ -165,7 +165,7 @@ public class MainBgControl : MonoBehaviour {
 		{
 			isLevelMen = false;
 			isColse = true;
-		MainMenu.transform.localPosition = new Vector3(0,0,0);
+		MainMenu.transform.localPosition = Vector3.zero;
 
 		LeftBg.transform.position = LeftStart.transform.position;
 		RightBg.transform.position = RightStart.transform.position;
@@ -183,7 +183,7 @@ public class MainBgControl : MonoBehaviour {
 		MoveToPosition(BtnGoogle,GoogleEnd.transform.position,0.9f,iTween.EaseType.linear);
 
 		yield return new WaitForSeconds(0.58f);
-		Instantiate(yanwu,new Vector3(0,0,0),transform.rotation);
+		Instantiate(yanwu,Vector3.zero,transform.rotation);
 		// The Go button was disabled in GotoLevel; it is re-enabled only once the doors have
 		// closed.
 		BtnGo.collider.enabled =true;
@@ -212,7 +212,7 @@ public class MainBgControl : MonoBehaviour {
 		MoveToPosition(RightBg,RightStart.transform.position,1,iTween.EaseType.easeInQuint);
 		yield return new WaitForSeconds(0.09f);
 		
-		Instantiate(yanwu,new Vector3(0,0,0),transform.rotation);
+		Instantiate(yanwu,Vector3.zero,transform.rotation);
 
 		yield return new WaitForSeconds(0.3f);
 		//小文字
@@ -224,7 +224,7 @@ public class MainBgControl : MonoBehaviour {
 		MoveToPosition(MainTitle,TitleStart.transform.position,0.7f,iTween.EaseType.linear);
 		MoveToPosition(BtnGo,GoStart.transform.position,0.7f,iTween.EaseType.linear);
 		
-		Instantiate(Light2,new Vector3(0,0,0),transform.rotation);
+		Instantiate(Light2,Vector3.zero,transform.rotation);
 		yield return new WaitForSeconds(0.5f);
 
 		//每进三次关卡 显示广告

@@ -1151,7 +1151,7 @@ public class SpriteBall : MonoBehaviour {
 			// After 1.5 s the visual child is re-centred on the ball; at game over every ball
 			// still checking marks itself dead here.
 			yield return new WaitForSeconds (1.5f);
-			MyselfObj.transform.localPosition = new Vector3 (0, 0, 0);
+			MyselfObj.transform.localPosition = Vector3.zero;
 			if (Totalcontrol.isGameOver) {
 				isDie = true;
 			}
@@ -1324,7 +1324,7 @@ public class SpriteBall : MonoBehaviour {
 				}
 			}
 			yield return new WaitForSeconds (1.5f);
-			MyselfObj.transform.localPosition = new Vector3 (0, 0, 0);
+			MyselfObj.transform.localPosition = Vector3.zero;
 			if (Totalcontrol.isGameOver) {
 				isDie = true;
 			}
@@ -1370,7 +1370,7 @@ public class SpriteBall : MonoBehaviour {
 			GameObject bonScore1 = (GameObject)Instantiate (obj1);
 			bonScore.GetComponent<ConBosScore> ().ComBosNum = Totalcontrol.ConBosCount;
 			bonScore.GetComponent<ConBosScore> ().ComBosScore = combos;
-			bonScore.transform.position = new Vector3 (0, 0, 0);
+			bonScore.transform.position = Vector3.zero;
 			bonScore1.GetComponent<ConBosScore1> ().ComBosNum = Totalcontrol.ConBosCount;
 			bonScore1.GetComponent<ConBosScore1> ().ComBosScore = combos;
 			bonScore1.transform.position = new Vector3 (0, 0, -2);
