@@ -18,34 +18,34 @@ public static class Host
 
 	public static void Run(string line)
 	{
-		string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		if (a.Length == 0 || a[0].StartsWith("#")) return;
-		switch (a[0])
+		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#")) return;
+		switch (words[0])
 		{
-			case "wait": Frames(Number(a, 1, 1)); break;
-			case "click": Click(string.Join(" ", a.Skip(1))); break;
+			case "wait": Frames(Number(words, 1, 1)); break;
+			case "click": Click(string.Join(" ", words.Skip(1))); break;
 			case "key":
 				KeyCode key;
-				if (a.Length < 2 || !Enum.TryParse(a[1], true, out key)) { Console.WriteLine("no such key"); break; }
+				if (words.Length < 2 || !Enum.TryParse(words[1], true, out key)) { Console.WriteLine("no such key"); break; }
 				Input.Press(key);
 				Engine.Step();
 				Input.Release(key);
 				Engine.Step();
 				break;
 			case "shoot":
-				if (a.Length < 3) { Console.WriteLine("usage: shoot X Z [S]"); break; }
-				Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(Number(a, 1, 0), PlaneY, Number(a, 2, 0)));
+				if (words.Length < 3) { Console.WriteLine("usage: shoot X Z [S]"); break; }
+				Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(Number(words, 1, 0), PlaneY, Number(words, 2, 0)));
 				Input.Press(KeyCode.Mouse0);
-				Frames(Math.Max(Number(a, 3, 0), Time.deltaTime));
+				Frames(Math.Max(Number(words, 3, 0), Time.deltaTime));
 				Input.Release(KeyCode.Mouse0);
 				Engine.Step();
 				break;
 			case "show":
-				if (a.Length == 1) foreach (GameObject g in Engine.Roots) Console.WriteLine(Describe(g));
+				if (words.Length == 1) foreach (GameObject g in Engine.Roots) Console.WriteLine(Describe(g));
 				else
 				{
-					GameObject g = GameObject.Find(string.Join(" ", a.Skip(1)));
-					if (g == null) Console.WriteLine("no active object " + string.Join(" ", a.Skip(1)));
+					GameObject g = GameObject.Find(string.Join(" ", words.Skip(1)));
+					if (g == null) Console.WriteLine("no active object " + string.Join(" ", words.Skip(1)));
 					else Show(g, "");
 				}
 				break;
@@ -53,9 +53,9 @@ public static class Host
 		}
 	}
 
-	static float Number(string[] a, int i, float otherwise)
+	static float Number(string[] words, int i, float otherwise)
 	{
-		return a.Length > i ? float.Parse(a[i], CultureInfo.InvariantCulture) : otherwise;
+		return words.Length > i ? float.Parse(words[i], CultureInfo.InvariantCulture) : otherwise;
 	}
 
 	static void Frames(float seconds)
