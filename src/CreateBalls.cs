@@ -190,9 +190,9 @@ public class CreateBalls : MonoBehaviour {
 	private void ReadZuma(){
 		// Layout of GameBall: a Balls root whose first three children are the easy, middle and
 		// hard colour lists, separated by commas. Each entry is used as an index into Cube.
-		string Temp = Resources.Load ("BtnPosition/GameBall").ToString();
+		string text = Resources.Load ("BtnPosition/GameBall").ToString();
 		XmlDocument xml = new XmlDocument();
-		xml.LoadXml(Temp);
+		xml.LoadXml(text);
 		XmlNodeList List = xml.SelectSingleNode("Balls").ChildNodes;		
 		string[] Easy = List[0].InnerText.Split(','); 
 		string[] Middle = List[1].InnerText.Split(',');
@@ -216,9 +216,9 @@ public class CreateBalls : MonoBehaviour {
 	/// </summary>
 	public void ReadData(){
 		int isFirst = 0;
-		string Temp = Resources.Load ("Level/level_"+Shop.LevelId).ToString();
+		string text = Resources.Load ("Level/level_"+Shop.LevelId).ToString();
 		XmlDocument xml = new XmlDocument();
-		xml.LoadXml(Temp);
+		xml.LoadXml(text);
 		XmlNodeList List = xml.SelectSingleNode("Balls").ChildNodes;		
 		GameRunSpeed = float.Parse(List[0].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 		DoorNum = int.Parse(List[1].InnerText);

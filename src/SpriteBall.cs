@@ -1006,23 +1006,23 @@ public class SpriteBall : MonoBehaviour {
             {
 				isCheckEmi = false;
 				CdObj.Clear ();
-				string teName;
+				string matchName;
 				// A Caidan ball takes its colour from the next ball unless it is rolling back or
 				// the next is a push ball, in which case it only matches other Caidan balls.
 				if (Totalcontrol.Obj_long1 [id].gameObject.name == "Caidan(Clone)") {
 					if (Totalcontrol.Obj_long1 [id + 1].gameObject.name != "Push(Clone)" && Totalcontrol.Obj_long1 [id].GetComponent<SpriteBall> ().isRunBack == false) {
-						teName = Totalcontrol.Obj_long1 [id + 1].gameObject.name;
+						matchName = Totalcontrol.Obj_long1 [id + 1].gameObject.name;
 					} else {
-						teName = Totalcontrol.Obj_long1 [id].gameObject.name;
+						matchName = Totalcontrol.Obj_long1 [id].gameObject.name;
 					}
 				} else {
-					teName = Totalcontrol.Obj_long1 [id].gameObject.name;
+					matchName = Totalcontrol.Obj_long1 [id].gameObject.name;
 				}
 				// Forward scan toward higher ids stops one short of the array end, so the last
 				// slot is never counted; a ball joins the run only if it is within 0.6 of the ball
 				// before it, so a gap breaks the run.
 				for (int a = id + 1; a < Totalcontrol.Obj_long1.Length - 1; a++) {
-					if (Totalcontrol.Obj_long1 [a].gameObject.name == teName) {
+					if (Totalcontrol.Obj_long1 [a].gameObject.name == matchName) {
 						if (Totalcontrol.Obj_long1 [(a - 1)].GetComponent<SpriteBall> ().distanced - Totalcontrol.Obj_long1 [a].GetComponent<SpriteBall> ().distanced < 0.6f) {
 							istwoCheck = true;
 							CdObj.Add (Totalcontrol.Obj_long1 [a].gameObject);
@@ -1031,7 +1031,7 @@ public class SpriteBall : MonoBehaviour {
 						}
 					} else if (Totalcontrol.Obj_long1 [a].gameObject.name == "Caidan(Clone)") {
 						if (Totalcontrol.Obj_long1 [a + 1].gameObject.name != "Push(Clone)") {
-							teName = Totalcontrol.Obj_long1 [a + 1].gameObject.name;
+							matchName = Totalcontrol.Obj_long1 [a + 1].gameObject.name;
 						}
 						if (Totalcontrol.Obj_long1 [(a - 1)].GetComponent<SpriteBall> ().distanced - Totalcontrol.Obj_long1 [a].GetComponent<SpriteBall> ().distanced < 0.6f) {
 							istwoCheck = true;
@@ -1046,16 +1046,16 @@ public class SpriteBall : MonoBehaviour {
 				if (Totalcontrol.Obj_long1 [id].gameObject.name == "Caidan(Clone)") {
 					if (id > 0) {
 						if (Totalcontrol.Obj_long1 [id - 1].gameObject.name != "Push(Clone)" && Totalcontrol.Obj_long1 [id - 1].GetComponent<SpriteBall> ().isRunBack == false) {
-							teName = Totalcontrol.Obj_long1 [id - 1].gameObject.name;
+							matchName = Totalcontrol.Obj_long1 [id - 1].gameObject.name;
 						} else {
-							teName = Totalcontrol.Obj_long1 [id].gameObject.name;
+							matchName = Totalcontrol.Obj_long1 [id].gameObject.name;
 						}
 					}
 				} else {
-					teName = Totalcontrol.Obj_long1 [id].gameObject.name;
+					matchName = Totalcontrol.Obj_long1 [id].gameObject.name;
 				}
 				for (int a = id - 1; a >= 0; a--) {
-					if (Totalcontrol.Obj_long1 [a].gameObject.name == teName) {
+					if (Totalcontrol.Obj_long1 [a].gameObject.name == matchName) {
 						if (Totalcontrol.Obj_long1 [a].GetComponent<SpriteBall> ().distanced - Totalcontrol.Obj_long1 [(a + 1)].GetComponent<SpriteBall> ().distanced < 0.6f) {
 							CdObj.Add (Totalcontrol.Obj_long1 [a].gameObject);
 						} else {
@@ -1063,7 +1063,7 @@ public class SpriteBall : MonoBehaviour {
 						}
 					} else if (Totalcontrol.Obj_long1 [a].gameObject.name == "Caidan(Clone)") {
 						if (a > 0) {
-							teName = Totalcontrol.Obj_long1 [a - 1].gameObject.name;
+							matchName = Totalcontrol.Obj_long1 [a - 1].gameObject.name;
 						}
 						if (Totalcontrol.Obj_long1 [a].GetComponent<SpriteBall> ().distanced - Totalcontrol.Obj_long1 [(a + 1)].GetComponent<SpriteBall> ().distanced < 0.6f) {
 							CdObj.Add (Totalcontrol.Obj_long1 [a].gameObject);
@@ -1200,18 +1200,18 @@ public class SpriteBall : MonoBehaviour {
 			{
 				isCheckEmi = false;
 				CdObj.Clear ();
-				string teName;
+				string matchName;
 				if (Totalcontrol.Obj_long2 [id].gameObject.name == "Caidan(Clone)") {
 					if (Totalcontrol.Obj_long2 [id + 1].gameObject.name != "Push(Clone)" && Totalcontrol.Obj_long2 [id].GetComponent<SpriteBall> ().isRunBack == false) {
-						teName = Totalcontrol.Obj_long2 [id + 1].gameObject.name;
+						matchName = Totalcontrol.Obj_long2 [id + 1].gameObject.name;
 					} else {
-						teName = Totalcontrol.Obj_long2 [id].gameObject.name;
+						matchName = Totalcontrol.Obj_long2 [id].gameObject.name;
 					}
 				} else {
-					teName = Totalcontrol.Obj_long2 [id].gameObject.name;
+					matchName = Totalcontrol.Obj_long2 [id].gameObject.name;
 				}
 				for (int a = id + 1; a < Totalcontrol.Obj_long2.Length - 1; a++) {
-					if (Totalcontrol.Obj_long2 [a].gameObject.name == teName) {
+					if (Totalcontrol.Obj_long2 [a].gameObject.name == matchName) {
 						if (Totalcontrol.Obj_long2 [(a - 1)].GetComponent<SpriteBall> ().distanced - Totalcontrol.Obj_long2 [a].GetComponent<SpriteBall> ().distanced < 0.6f) {
 							istwoCheck = true;
 							CdObj.Add (Totalcontrol.Obj_long2 [a].gameObject);
@@ -1220,7 +1220,7 @@ public class SpriteBall : MonoBehaviour {
 						}
 					} else if (Totalcontrol.Obj_long2 [a].gameObject.name == "Caidan(Clone)") {
 						if (Totalcontrol.Obj_long2 [a + 1].gameObject.name != "Push(Clone)") {
-							teName = Totalcontrol.Obj_long2 [a + 1].gameObject.name;
+							matchName = Totalcontrol.Obj_long2 [a + 1].gameObject.name;
 						}
 						if (Totalcontrol.Obj_long2 [(a - 1)].GetComponent<SpriteBall> ().distanced - Totalcontrol.Obj_long2 [a].GetComponent<SpriteBall> ().distanced < 0.6f) {
 							istwoCheck = true;
@@ -1235,16 +1235,16 @@ public class SpriteBall : MonoBehaviour {
 				if (Totalcontrol.Obj_long2 [id].gameObject.name == "Caidan(Clone)") {
 					if (id > 0) {
 						if (Totalcontrol.Obj_long2 [id - 1].gameObject.name != "Push(Clone)" && Totalcontrol.Obj_long2 [id - 1].GetComponent<SpriteBall> ().isRunBack == false) {
-							teName = Totalcontrol.Obj_long2 [id - 1].gameObject.name;
+							matchName = Totalcontrol.Obj_long2 [id - 1].gameObject.name;
 						} else {
-							teName = Totalcontrol.Obj_long2 [id].gameObject.name;
+							matchName = Totalcontrol.Obj_long2 [id].gameObject.name;
 						}
 					}
 				} else {
-					teName = Totalcontrol.Obj_long2 [id].gameObject.name;
+					matchName = Totalcontrol.Obj_long2 [id].gameObject.name;
 				}
 				for (int a = id - 1; a >= 0; a--) {
-					if (Totalcontrol.Obj_long2 [a].gameObject.name == teName) {
+					if (Totalcontrol.Obj_long2 [a].gameObject.name == matchName) {
 						if (Totalcontrol.Obj_long2 [a].GetComponent<SpriteBall> ().distanced - Totalcontrol.Obj_long2 [(a + 1)].GetComponent<SpriteBall> ().distanced < 0.6f) {
 							CdObj.Add (Totalcontrol.Obj_long2 [a].gameObject);
 						} else {
@@ -1252,7 +1252,7 @@ public class SpriteBall : MonoBehaviour {
 						}
 					} else if (Totalcontrol.Obj_long2 [a].gameObject.name == "Caidan(Clone)") {
 						if (a > 0) {
-							teName = Totalcontrol.Obj_long2 [a - 1].gameObject.name;
+							matchName = Totalcontrol.Obj_long2 [a - 1].gameObject.name;
 						}
 						if (Totalcontrol.Obj_long2 [a].GetComponent<SpriteBall> ().distanced - Totalcontrol.Obj_long2 [(a + 1)].GetComponent<SpriteBall> ().distanced < 0.6f) {
 							CdObj.Add (Totalcontrol.Obj_long2 [a].gameObject);

@@ -43,18 +43,18 @@ public class TestcreateGame : MonoBehaviour {
 	 while(RandomGameEasy.Count<100)
 		{
 			// Easy runs are 1 to 4 balls long; Random.Range with ints excludes the upper bound.
-			int a = UnityEngine.Random.Range(1,5);
+			int runLength = UnityEngine.Random.Range(1,5);
 			int dexnum = UnityEngine.Random.Range(0,5);
-			for(int i = 0 ; i <a ;i++)
+			for(int i = 0 ; i <runLength ;i++)
 			{
 				RandomGameEasy.Add(dexnum); 
 			}
 		}
 		while(RandomGameMiddle.Count<100)
 		{
-			int a = UnityEngine.Random.Range(1,3);
+			int runLength = UnityEngine.Random.Range(1,3);
 			int  dexnum = UnityEngine.Random.Range(0,5);
-			for(int i = 0 ; i<a ; i++)
+			for(int i = 0 ; i<runLength ; i++)
 			{
 				RandomGameMiddle.Add(dexnum);
 			}
@@ -62,9 +62,9 @@ public class TestcreateGame : MonoBehaviour {
 		while(RandomGameHight.Count<100)
 		{
 			// Range(1,2) always yields 1, so Hight changes colour on every ball.
-			int a = UnityEngine.Random.Range(1,2);
+			int runLength = UnityEngine.Random.Range(1,2);
 			int dexnum = UnityEngine.Random.Range(0,5);
-			for(int i = 0 ; i<a ; i++)
+			for(int i = 0 ; i<runLength ; i++)
 			{
 				RandomGameHight.Add(dexnum);
 			}
