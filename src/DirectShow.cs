@@ -35,7 +35,7 @@ public class DirectShow : MonoBehaviour {
 					DirctSprite.spriteId = DirctSprite.GetSpriteIdByName("LightOff");
 				}
 			}else{
-				balls.transform.localScale = new Vector3(1f,1f,1f);
+				balls.transform.localScale = Vector3.one;
 				LightBg.gameObject.SetActive(false);
 				int frame = 0;
 				timeCount+=Time.deltaTime;
@@ -65,7 +65,7 @@ public class DirectShow : MonoBehaviour {
 			}
 			DirctSprite.gameObject.SetActive(true);
 		}else{
-			balls.transform.localScale = new Vector3(1f,1f,1f);
+			balls.transform.localScale = Vector3.one;
 			LightBg.gameObject.SetActive(false);
 			DirctSprite.gameObject.SetActive(false);
 		}

@@ -1341,7 +1341,7 @@ public class SpriteBall : MonoBehaviour {
 			GameObject score1 = (GameObject)Instantiate(obj);
 			// The score popup sits one unit above the ball and the score is added at once.
 			score1.GetComponent<tk2dTextMesh>().text = score + "";
-			score1.transform.position = transform.position + new Vector3(0, 1, 0);
+			score1.transform.position = transform.position + Vector3.up;
             Totalcontrol.GameScore+=score;
 		}
 
